@@ -309,8 +309,8 @@ public static Rect getRectText ( Texture tex, TextAnchor anchor, float offsetx, 
 }
 
 /// <summary>
-/// Offsets are in design units and scaled by xp and yp. Centre anchors ignore offsetx except
-/// MiddleCenter; Lower and Right anchors measure the offset inward from the bottom or right edge.
+/// Offsets are in design units and scaled by xp and yp. Centre anchors move offsetx from the
+/// centre; Lower and Right anchors measure the offset inward from the bottom or right edge.
 /// </summary>
 public static Rect getRectSize ( TextAnchor anchor, float offsetx, float offsety, float w, float h ){
 	Rect ret = new Rect();
@@ -318,7 +318,7 @@ public static Rect getRectSize ( TextAnchor anchor, float offsetx, float offsety
 	float ry = 0;
 	switch ( anchor){
 		case TextAnchor.LowerCenter:
-			rx = (Screen.width / 2 - w / 2);
+			rx = (Screen.width / 2 - w / 2 + offsetx * xp);
 			ry = (Screen.height - h - offsety * yp);
 			break;
 		case TextAnchor.LowerLeft:
@@ -342,7 +342,7 @@ public static Rect getRectSize ( TextAnchor anchor, float offsetx, float offsety
 			ry = (Screen.height / 2 - h / 2 + offsety * yp);
 			break;
 		case TextAnchor.UpperCenter:
-			rx = (Screen.width / 2 - w / 2);
+			rx = (Screen.width / 2 - w / 2 + offsetx * xp);
 			ry = (offsety * yp);
 			break;
 		case TextAnchor.UpperLeft:
@@ -390,6 +390,13 @@ public virtual void  buttonComplete (){
 
 public virtual void  Main (){}
 
+public virtual void  startAnimUpdate ( float size ){}
+public virtual void  startAnimUpdate2 ( float size ){}
+public virtual System.Collections.IEnumerator  downloadTexture (){ yield break; }
+public virtual void  DoMyWindow ( int wid ){}
+public virtual void  drawText ( float x, float y, float w, float h, String t, Color c, TextAnchor a ){}
+public virtual void  saveState (){}
+
 [Serializable]
 public class GUIObject {
 	public Texture tx;
@@ -416,6 +423,8 @@ public class GUIObject {
 		// The render texture must load; a failed load leaves tx null and this line throws.
 		renderRect = new Rect ( 0, 0, tx.width, tx.height);
 	}
+
+    public GUIObject ( String tname, TextAnchor anchor, float offsetx, float offsety) : this(tname, anchor, offsetx, offsety, null) {}
 
     public GUIObject ( String tname, TextAnchor anchor, float offsetx, float offsety, GUIStyle style) {
     	label = tname;

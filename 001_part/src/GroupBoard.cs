@@ -278,18 +278,18 @@ public class GroupBoard : DefaultGUI {
                 if(dif < 0) dif = 0;
                 GlobalData.setDifficult(dif);
                 GlobalData.setDuration(GlobalData.currenteurocup.tiempo_partidos);
-                GlobalData.state = GameState.SELECT_TACTIC;           
+                GlobalData.state = GameState.EurocupSelectTactic;           
                 jumpScene("select_tactic");
             }else{
                 jumpScene("finals_games");
-                GlobalData.state = GameState.FINAL_GAMES;
+                GlobalData.state = GameState.EurocupFinalsGames;
             }
         }
     }    
     public override void goBack(){
         fireButtonAnim("prev",botPrev.rect);
         jumpScene("create_competition");
-        GlobalData.state = GameState.CREATE_COMPETITION;
+        GlobalData.state = GameState.CreateCompetition;
     }
     public override void Main(){
     }

@@ -108,14 +108,14 @@ public class GroupGames : DefaultGUI {
         if(botPrev.button()) goBack();
         if(botNext.button()){
             fireButtonAnim("next",botNext.rect);
-            GlobalData.state = GameState.GROUP_BOARD;
+            GlobalData.state = GameState.EurocupGroupBoard;
             jumpScene("group_board");
         }
     }    
     public override void goBack(){
         fireButtonAnim("prev",botPrev.rect);
         jumpScene("create_competition");
-        GlobalData.state = GameState.CREATE_COMPETITION;
+        GlobalData.state = GameState.CreateCompetition;
     }
     public override void Main(){
     }

@@ -93,14 +93,14 @@ public class GroupList : DefaultGUI {
             fireButtonAnim("next",botNext.rect);
             //Save competition before start a new match, in order to load the games
             GlobalData.currenteurocup.save();
-            GlobalData.state = GameState.GROUP_BOARD;
+            GlobalData.state = GameState.EurocupGroupBoard;
             jumpScene("group_board");
         }
     }    
     public override void goBack(){
         fireButtonAnim("prev",botPrev.rect);
         jumpScene("match_options");
-        GlobalData.state = GameState.MATCH_OPTIONS;
+        GlobalData.state = GameState.EurocupOptions;
     }
     public override void Main(){
     }

@@ -257,7 +257,7 @@ public class MainMenu : DefaultGUI
 		if (this.options.button())
 		{
 			base.fireButtonAnim("options", this.options.rect);
-			GlobalData.state = GameState.OPTIONS;
+			GlobalData.state = GameState.Options;
 			base.jumpScene("match_options");
 		}
 		if (this.sound.button())
@@ -288,33 +288,33 @@ public class MainMenu : DefaultGUI
 		if (this.credits.button())
 		{
 			base.fireButtonAnim("credits", this.credits.rect);
-			GlobalData.state = GameState.CREDITS;
+			GlobalData.state = GameState.Credits;
 			base.jumpScene("credits");
 		}
 		if (this.bot_friendly.button())
 		{
 			base.fireButtonAnim("friendly", this.bot_friendly.rect);
 			base.jumpScene("select_team");
-			GlobalData.state = GameState.FRIENDLY_SELECT_TEAM;
+			GlobalData.state = GameState.FriendlySelectTeam1;
 		}
 		if (this.bot_eurocup.button())
 		{
 			base.fireButtonAnim("eurocup", this.bot_eurocup.rect);
 			base.jumpScene("create_competition");
-			GlobalData.state = GameState.USER_COMPETITION_START;
+			GlobalData.state = GameState.CreateCompetition;
 		}
 		if (this.bot_penalty.button())
 		{
 			base.fireButtonAnim("penalty", this.bot_penalty.rect);
 			base.jumpScene("PenaltiesLevel");
-			GlobalData.state = GameState.PENALTIES_START;
+			GlobalData.state = GameState.Penalties;
 		}
 		if (this.bot_kids.button())
 		{
 			GlobalData.Control = "KIDS";
 			base.fireButtonAnim("kids", this.bot_kids.rect);
 			base.jumpScene("select_team");
-			GlobalData.state = GameState.FRIENDLY_SELECT_TEAM;
+			GlobalData.state = GameState.FriendlySelectTeam1;
 		}
 		if (this.goingBack)
 		{

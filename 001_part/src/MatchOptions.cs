@@ -28,7 +28,7 @@ public class MatchOptions : DefaultGUI
 		float num = 430f;
 		float num2 = 500f;
 		float y = 0f;
-		if (GlobalData.state == GameState.USER_COMPETITION_ADVANCED_START)
+		if (GlobalData.state == GameState.EurocupOptions)
 		{
 			num = 410f;
 			num2 = 470f;
@@ -93,7 +93,7 @@ public class MatchOptions : DefaultGUI
 		GUI.Label(this.rtitle, "Options", "centeredlabelwhite");
 		this.dificultat.draw();
 		this.duracion.draw();
-		if (GlobalData.state == GameState.USER_COMPETITION_ADVANCED_START)
+		if (GlobalData.state == GameState.EurocupOptions)
 		{
 			this.tipo.draw();
 		}
@@ -104,25 +104,25 @@ public class MatchOptions : DefaultGUI
 		if (DefaultGUI.botNext.button())
 		{
 			base.fireButtonAnim("next", DefaultGUI.botNext.rect);
-			if (GlobalData.state == GameState.GAME_DETAILS)
+			if (GlobalData.state == GameState.FriendlyMatchOptions)
 			{
 				base.jumpScene("select_tactic");
 				this.saveState();
-				GlobalData.state = GameState.FRIENDLY_SELECT_TACTIC;
+				GlobalData.state = GameState.SelectTacticFriendlyMatch;
 			}
-			else if (GlobalData.state == GameState.OPTIONS)
+			else if (GlobalData.state == GameState.Options)
 			{
 				base.jumpScene("main_menu");
 				this.saveState();
-				GlobalData.state = GameState.MAIN_MENU;
+				GlobalData.state = GameState.Main;
 			}
-			else if (GlobalData.state == GameState.USER_COMPETITION_ADVANCED_START)
+			else if (GlobalData.state == GameState.EurocupOptions)
 			{
 				base.jumpScene("group_list");
 				GlobalData.currenteurocup.dificultad = this.dificultat.selectval;
 				GlobalData.currenteurocup.tiempo_partidos = this.duracion.selectval;
 				GlobalData.setCompetitionRandom(this.tipo.selectval == 1);
-				GlobalData.state = GameState.USER_COMPETITION_ADVANCED_NEW_COMPETITION;
+				GlobalData.state = GameState.EurocupGroupList;
 			}
 		}
 	}
@@ -130,21 +130,21 @@ public class MatchOptions : DefaultGUI
 	public override void goBack()
 	{
 		base.fireButtonAnim("prev", DefaultGUI.botPrev.rect);
-		if (GlobalData.state == GameState.GAME_DETAILS)
+		if (GlobalData.state == GameState.FriendlyMatchOptions)
 		{
 			base.jumpScene("select_team");
-			GlobalData.state = GameState.FRIENDLY_SELECT_OPPONENT;
+			GlobalData.state = GameState.FriendlySelectTeam2;
 		}
-		else if (GlobalData.state == GameState.OPTIONS)
+		else if (GlobalData.state == GameState.Options)
 		{
 			base.jumpScene("main_menu");
 			this.saveState();
-			GlobalData.state = GameState.MAIN_MENU;
+			GlobalData.state = GameState.Main;
 		}
-		else if (GlobalData.state == GameState.USER_COMPETITION_ADVANCED_START)
+		else if (GlobalData.state == GameState.EurocupOptions)
 		{
 			base.jumpScene("select_team");
-			GlobalData.state = GameState.USER_COMPETITION_ADVANCED_SELECT_TEAM;
+			GlobalData.state = GameState.EurocupSelectTeam;
 		}
 	}
 

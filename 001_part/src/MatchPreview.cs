@@ -66,10 +66,10 @@ public class MatchPreview : DefaultGUI
 			fireButtonAnim("next", botNext.rect);
 			// The state is changed before the scene jump so the tutorial and match read the new
 			// 1v1 or Eurocup tactic state; other states jump without changing it.
-			if (GlobalData.state == GameState.preview1v1)
-				GlobalData.state = GameState.escollirTactica1v1;
-			else if (GlobalData.state == 	GameState.PreviewEurocup)
-				GlobalData.state = GameState.EurocupTactica;
+			if (GlobalData.state == GameState.FriendlyMatchPreview)
+				GlobalData.state = GameState.FriendlyMatch;
+			else if (GlobalData.state == 	GameState.EurocupMatchPreview)
+				GlobalData.state = GameState.EurocupMatch;
 			jumpScene("tutorial");
 		}
 
@@ -80,15 +80,15 @@ public class MatchPreview : DefaultGUI
 
 		// Back from either preview returns to the tactic screen, restoring the state that screen
 		// uses to pick its own next and back targets.
-		if (GlobalData.state == GameState.preview1v1)
+		if (GlobalData.state == GameState.FriendlyMatchPreview)
 		{
 			jumpScene("select_tactic");
-			GlobalData.state = GameState.escollirTatica;
+			GlobalData.state = GameState.SelectTacticFriendlyMatch;
 		}
-		else if (GlobalData.state == GameState.PreviewEurocup)
+		else if (GlobalData.state == GameState.EurocupMatchPreview)
 		{
 			jumpScene("select_tactic");
-			GlobalData.state = GameState.EurocupEscollirTatica;
+			GlobalData.state = GameState.EurocupSelectTactic;
 		}
 
 	}

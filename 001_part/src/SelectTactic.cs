@@ -108,10 +108,10 @@ public class SelectTactic : DefaultGUI {
 			
 			fireButtonAnim("next", botNext.rect);
 
-		if (GlobalData.state == GameState.escollirTatica)
-			GlobalData.state = GameState.preview1v1;
-				else if (GlobalData.state == GameState.EurocupEscollirTatica)
-					GlobalData.state = GameState.PreviewEurocup;
+		if (GlobalData.state == GameState.SelectTacticFriendlyMatch)
+			GlobalData.state = GameState.FriendlyMatchPreview;
+				else if (GlobalData.state == GameState.EurocupSelectTactic)
+					GlobalData.state = GameState.EurocupMatchPreview;
 
 			jumpScene("match_preview");
 		// The chosen tactic is stored for team 0 as a resource path under "newTactics/".
@@ -125,23 +125,23 @@ public class SelectTactic : DefaultGUI {
 public override void goBack()
 {
 		fireButtonAnim("prev", botPrev.rect);
-if (GlobalData.state == GameState.escollirTatica)
+if (GlobalData.state == GameState.SelectTacticFriendlyMatch)
 	{
 			jumpScene("match_options");
-			GlobalData.state = GameState.opcions_partit;
+			GlobalData.state = GameState.FriendlyMatchOptions;
 	}
-		else if (GlobalData.state == GameState.EurocupEscollirTatica)
+		else if (GlobalData.state == GameState.EurocupSelectTactic)
 		{
 		// In a Eurocup, phase 1 goes back to the group board; any other phase goes to the finals
 		// list.
 		if (GlobalData.currenteurocup.fase == 1)
 		{
 			jumpScene("group_board");
-			GlobalData.state = GameState.eurocupgrupsBoard;
+			GlobalData.state = GameState.EurocupGroupBoard;
 		}
 		else{
 		jumpScene("finals_games");
-		GlobalData.state = GameState.eurocupFinals_Games;
+		GlobalData.state = GameState.EurocupFinalsGames;
 		}
 	}
 }

@@ -56,8 +56,8 @@ public class SelectTeam : DefaultGUI {
 
 
 		//Set title matching the state
-		if (GlobalData.state == GameState.escollirEquip || GlobalData.state == GameState.eurocupEscollirEquip ) title = "Select your team";
-		else if (GlobalData.state == GameState.escollirRival) title = "Select opponent";
+		if (GlobalData.state == GameState.FriendlySelectTeam1 || GlobalData.state == GameState.EurocupSelectTeam ) title = "Select your team";
+		else if (GlobalData.state == GameState.FriendlySelectTeam2) title = "Select opponent";
 		has_bg = true;
 		title_anim = true;
 
@@ -130,29 +130,29 @@ has_scrolling = true;
 		// lastSelection is -1 until the scroll loop has run once, so it is the team drawn in the
 		// previous GUI pass.
 		if (GlobalData.isLite && teams[lastSelection].open == false) GlobalData.goToInterstital("select_team",teams[lastSelection].name+" not available");
-		else if (GlobalData.state == GameState.escollirEquip)
+		else if (GlobalData.state == GameState.FriendlySelectTeam1)
 		{
 			jumpScene("select_team");
-			GlobalData.state = GameState.escollirRival;
+			GlobalData.state = GameState.FriendlySelectTeam2;
 			// team1 is set before moving on, and the same scene reloads in the opponent state.
 			GlobalData.team1 = teams[lastSelection];
 
 		}
 
-		else if (GlobalData.state == GameState.escollirRival)
+		else if (GlobalData.state == GameState.FriendlySelectTeam2)
 		{
 			jumpScene("match_options");
-				GlobalData.state = GameState.opcions_partit;
+				GlobalData.state = GameState.FriendlyMatchOptions;
 			GlobalData.team2 = teams[lastSelection];
 			// The opponent always plays its own default tactic from the team data.
 			GlobalData.TacticTeam1 = "newTactics/"+teams[lastSelection].tactic;
 		}
-		else if (GlobalData.state == GameState.eurocupEscollirEquip)
+		else if (GlobalData.state == GameState.EurocupSelectTeam)
 		{
 			jumpScene("match_options");
 			// For Eurocup the team index is stored, not the Team object.
 			GlobalData.currenteurocup.equipo = lastSelection;
-			GlobalData.state = GameState.eurocupOpcions;
+			GlobalData.state = GameState.EurocupOptions;
 		}
 
 
@@ -199,21 +199,21 @@ has_scrolling = true;
 	public override void goBack()
 	{
 	 	fireButtonAnim("prev", botPrev.rect);
-			if (GlobalData.state == GameState.escollirEquip)
+			if (GlobalData.state == GameState.FriendlySelectTeam1)
 			{
 		jumpScene("main_menu");
-			GlobalData.state = GameState.menu_principal;
+			GlobalData.state = GameState.Main;
 
 		}
-	else if (GlobalData.state == GameState.escollirRival)
+	else if (GlobalData.state == GameState.FriendlySelectTeam2)
 		{
 			jumpScene("select_team");
-				GlobalData.state = GameState.escollirEquip;
+				GlobalData.state = GameState.FriendlySelectTeam1;
 		}
-		else if (GlobalData.state == GameState.eurocupEscollirEquip)
+		else if (GlobalData.state == GameState.EurocupSelectTeam)
 		{
 		jumpScene("create_competition");
-		GlobalData.state = GameState.eurocupConstruccio;
+		GlobalData.state = GameState.CreateCompetition;
 	}
 
 	}

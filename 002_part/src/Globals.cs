@@ -336,7 +336,7 @@ public class Globals : MonoBehaviour {
 		if (finished_ok) {
 			GlobalData.EndMatch();
 		} else {
-			GlobalData.state = GameState.PRE_MATCH_MENU;
+			GlobalData.state = GameState.Main;
             GlobalData.goToInterstital("main_menu", string.Empty);
 		}
 		
@@ -625,7 +625,7 @@ public class Globals : MonoBehaviour {
 					auxPersonalizerScript = team0Richard[j].GetComponent<personalizer>();
 					auxPersonalizerScript.teamTexture = 0;
 					if (GlobalData.team1.name.Equals("France") || GlobalData.team1.name.Equals("England"))
-						auxPersonalizerScript.nigger = (((int)(UnityEngine.Random.value*100)) % 2) == 0;
+						auxPersonalizerScript.darkSkin = (((int)(UnityEngine.Random.value*100)) % 2) == 0;
 				}
 				else {
 					team1Richard[j] = Instantiate (tallMidLittle[0], Vector3.zero, Quaternion.identity) as GameObject;
@@ -633,7 +633,7 @@ public class Globals : MonoBehaviour {
 					auxPersonalizerScript = team1Richard[j].GetComponent<personalizer>();
 					auxPersonalizerScript.teamTexture = 1;
 					if (GlobalData.team2.name.Equals("France") || GlobalData.team2.name.Equals("England"))
-						auxPersonalizerScript.nigger = (((int)(UnityEngine.Random.value*100)) % 2) == 0;
+						auxPersonalizerScript.darkSkin = (((int)(UnityEngine.Random.value*100)) % 2) == 0;
 				}
 			}
 			if (i == 0) {

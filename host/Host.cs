@@ -1,0 +1,116 @@
+// The example host: it does the engine's part of starting the game. It loads main_menu, runs the
+// frame loop and reads typed input a line at a time from a file or standard input:
+//   click X Y | drag X1 Y1 X2 Y2 | touch X Y SECONDS | tilt X Y | key escape | wait SECONDS | quit
+// in GUI coordinates (origin top left) on a 960x540 screen. After each line it prints the loaded
+// scene and what the GUI drew in the last frame.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using UnityEngine;
+
+public static class Host {
+	// Frames run after each input so that scene changes and their fades settle.
+	public const float settle = 1f;
+	private static bool booted;
+	private static int urlsShown;
+
+	public static void Boot(string prefsPath) {
+		PlayerPrefs.path = prefsPath;
+		if (!booted) {
+			booted = true;
+			// The game imports its match library by the name it had on the device.
+			NativeLibrary.SetDllImportResolver(typeof(Globals).Assembly, (name, assembly, path) =>
+				NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, "libmatch.so")));
+			Scenes.Register();
+		}
+		Application.LoadLevel("main_menu");
+		Engine.Frame();
+		Wait(settle);
+	}
+
+	public static void Wait(float seconds) {
+		for (float t = 0; t < seconds && !Engine.quit; t += Engine.step) Engine.Frame();
+	}
+
+	private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	// Runs one line of input; false once the game has quit.
+	public static bool Run(string line) {
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return !Engine.quit;
+		switch (w[0]) {
+			case "click":
+				Input.Press(F(w[1]), F(w[2]));
+				Engine.Frame();
+				Input.Release(F(w[1]), F(w[2]));
+				Engine.Frame();
+				Wait(settle);
+				break;
+			case "drag":
+				Input.Press(F(w[1]), F(w[2]));
+				Engine.Frame();
+				for (int i = 1; i <= 10; i++) {
+					Input.Move(F(w[1]) + (F(w[3]) - F(w[1])) * i / 10, F(w[2]) + (F(w[4]) - F(w[2])) * i / 10);
+					Engine.Frame();
+				}
+				Input.Release(F(w[3]), F(w[4]));
+				Engine.Frame();
+				Wait(settle);
+				break;
+			case "touch":
+				Input.Press(F(w[1]), F(w[2]));
+				Engine.Frame();
+				Wait(F(w[3]));
+				Input.Release(F(w[1]), F(w[2]));
+				Engine.Frame();
+				Wait(settle);
+				break;
+			case "tilt":
+				Input.acceleration = new Vector3(F(w[1]), F(w[2]), -1);
+				Engine.Frame();
+				break;
+			case "key":
+				Input.PressKey(KeyCode.Escape);
+				Engine.Frame();
+				Input.ReleaseKey(KeyCode.Escape);
+				Engine.Frame();
+				Wait(settle);
+				break;
+			case "wait":
+				Wait(F(w[1]));
+				break;
+			case "quit":
+				Engine.quit = true;
+				break;
+			default:
+				Console.Error.WriteLine("unknown input: " + line);
+				break;
+		}
+		return !Engine.quit;
+	}
+
+	public static string Screen() {
+		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
+		foreach (string item in GUI.drawn) sb.Append("  " + item + "\n");
+		foreach (string url in Application.openedUrls.Skip(urlsShown)) sb.Append("opened " + url + "\n");
+		urlsShown = Application.openedUrls.Count;
+		if (Engine.quit) sb.Append("quit\n");
+		return sb.ToString();
+	}
+
+	public static void Main(string[] args) {
+		Boot(Environment.GetEnvironmentVariable("GAME_PREFS") ?? "playerprefs.txt");
+		Console.Write(Screen());
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while ((line = input.ReadLine()) != null) {
+			Console.WriteLine("> " + line);
+			bool running = Run(line);
+			Console.Write(Screen());
+			if (!running) break;
+		}
+	}
+}
