@@ -13,7 +13,7 @@ using UnityEngine;
 
 public static class Host {
 	// Frames run after each input so that scene changes and their fades settle.
-	public const float settle = 1f;
+	public const float settle = 1.5f;
 	private static bool booted;
 	private static int urlsShown;
 

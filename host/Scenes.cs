@@ -22,7 +22,11 @@ public static class Scenes {
 	// A menu screen: its script, the menu music and any kit meshes the screen dresses.
 	private static void Menu(Component screen, params string[] meshes) {
 		Add(Make("MenuMusic", new AudioSource(), new MyUnitySingleton()));
-		foreach (string mesh in meshes) Add(Child(Make(mesh), Make("player_normal_mesh", new Renderer())));
+		foreach (string mesh in meshes) {
+			GameObject player = Make(mesh);
+			Child(player, Make("player_normal_mesh", new Renderer()));
+			Add(player);
+		}
 		Add(Make("GUI", screen));
 	}
 
@@ -59,9 +63,10 @@ public static class Scenes {
 	private static void Stadium() {
 		Add(Make("AudioController", new AudioSource(), new AudioController()));
 		Add(Make("Joystick", new Joystick()));
-		GameObject ball = Add(Make("CompleteBall"));
-		Add(Child(ball, Make("shadow_01")));
-		Add(Child(ball, Make("ball")));
+		GameObject ball = Make("CompleteBall");
+		Child(ball, Make("shadow_01"));
+		Child(ball, Make("ball"));
+		Add(ball);
 		for (int i = 0; i < 2; i++) Add(Make("arrow", new Renderer())).tag = "arrow";
 		Globals g = new Globals();
 		// Prefabs: copied by Globals, never in the scene themselves.

@@ -9,7 +9,9 @@ using System.Reflection;
 namespace UnityEngine {
 
 public class Object {
-	public string name = string.Empty;
+	private string objectName = string.Empty;
+	// A component answers its object's name, as in the engine.
+	public virtual string name { get { return objectName; } set { objectName = value; } }
 	public static void Destroy(Object o) {
 		GameObject go = o as GameObject;
 		if (go != null) Engine.Remove(go);
@@ -85,6 +87,7 @@ public class GameObject : Object {
 
 public class Component : Object {
 	public GameObject gameObject;
+	public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 	public Transform transform { get { return gameObject.transform; } }
 	public Renderer renderer { get { return gameObject.renderer; } }
 	public Animation animation { get { return gameObject.animation; } }
@@ -181,7 +184,7 @@ public class TextAsset : Object {
 public class RequireComponent : Attribute { public RequireComponent(Type t) {} }
 
 public static class Debug {
-	public static bool quiet = true;
+	public static bool quiet = System.Environment.GetEnvironmentVariable("GAME_LOG") == null;
 	public static void Log(object message) { if (!quiet) Console.Error.WriteLine(message); }
 }
 }

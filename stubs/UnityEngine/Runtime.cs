@@ -50,7 +50,7 @@ public static class Engine {
 		} catch (TargetInvocationException e) {
 			// As in the engine, a script's exception is logged and the frame goes on.
 			errors.Add(e.InnerException.ToString());
-			Console.Error.WriteLine("error: " + e.InnerException.Message);
+			Console.Error.WriteLine("error: " + (Debug.quiet ? e.InnerException.Message : e.InnerException.ToString()));
 		}
 	}
 	internal static void Send(GameObject go, string name, object[] args) {

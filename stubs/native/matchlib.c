@@ -172,7 +172,7 @@ static void playStep(void) {
 	if (push > 0 && dist(p->x, p->z, bx, bz) < REACH + 4 && keeperHolding < 0) {
 		/* aimed at the goal's centre; a long push lifts and bends the ball */
 		float speed = push < 15 ? 250 : 300 + push * 4;
-		kick(0, 0 - bx + inX * 100, HALF_L - bz, speed, push < 15 ? 0 : push * 0.6f, push < 15 ? 0 : accelX * 80);
+		kick(0, 0 - bx + inX * 100, HALF_L - bz, speed, push < 15 ? 0 : push * 1.1f, push < 15 ? 0 : accelX * 80);
 		p->anim = ANIM_KICK;
 		accelX = 0;
 	}
@@ -198,7 +198,7 @@ static void playStep(void) {
 
 	/* possession: a free low ball goes to the nearest player in reach; the rival tackles */
 	if (cooldown > 0) cooldown--;
-	if (owner < 0 && keeperHolding < 0 && by < 10 && cooldown == 0) {
+	if (owner < 0 && keeperHolding < 0 && by < 6 && cooldown == 0) {
 		for (s = 0; s < 2; s++) {
 			i = nearest(s, bx, bz);
 			if (dist(team[s][i].x, team[s][i].z, bx, bz) < REACH) { owner = i; ownerTeam = s; lastTouch = s; vx = vy = vz = 0; break; }
@@ -231,8 +231,6 @@ static void playStep(void) {
 		if (keeperHolding == s) {
 			bx = k->x; bz = k->z + (s ? -5 : 5); by = 10;
 			if (++restartSteps > 30) kick(s, frand() * 200 - 100, s ? -1 : 1, 400, 60, 0);
-		} else if (owner < 0 && keeperHolding < 0 && dist(k->x, k->z, bx, bz) < 10 && by < 30) {
-			keeperHolding = s; restartSteps = 0; vx = vy = vz = 0; lastTouch = s; collision = 2;
 		}
 	}
 
@@ -240,11 +238,20 @@ static void playStep(void) {
 	if (owner < 0 && keeperHolding < 0) {
 		vy -= GRAVITY * DT;
 		vx += curve * DT;
+		float fromZ = bz;
 		bx += vx * DT; by += vy * DT; bz += vz * DT;
 		if (by <= 0) {
 			by = 0;
 			vy = vy < -40 ? -vy * 0.4f : 0;
 			vx *= 1 - 0.6f * DT; vz *= 1 - 0.6f * DT;
+		}
+		/* a keeper holds a ball that passes his line within reach, under his arms' height */
+		for (s = 0; s < 2; s++) {
+			Body *k = &keeper[s];
+			if ((fromZ - k->z) * (bz - k->z) <= 0 && fabsf(bx - k->x) < 12 && by < 30) {
+				keeperHolding = s; restartSteps = 0; vx = vy = vz = curve = 0; lastTouch = s; collision = 2;
+				bz = k->z;
+			}
 		}
 	}
 
