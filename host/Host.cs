@@ -2,7 +2,7 @@
 // frame loop and reads typed input a line at a time from a file or standard input:
 //   click X Y | drag X1 Y1 X2 Y2 | touch X Y SECONDS | tilt X Y | key escape | wait SECONDS | quit
 // in GUI coordinates (origin top left) on a 960x540 screen. After each line it prints the loaded
-// scene and what the GUI drew in the last frame.
+// scene and what the GUI drew in the last frame, and the match scenes' goal banner when shown.
 using System;
 using System.Globalization;
 using System.IO;
@@ -19,6 +19,9 @@ public static class Host {
 
 	public static void Boot(string prefsPath) {
 		PlayerPrefs.path = prefsPath;
+		PlayerPrefs.Reload();
+		Engine.quit = false;
+		Engine.errors.Clear();
 		if (!booted) {
 			booted = true;
 			// The game imports its match library by the name it had on the device.
@@ -95,6 +98,9 @@ public static class Host {
 	public static string Screen() {
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
 		foreach (string item in GUI.drawn) sb.Append("  " + item + "\n");
+		// The match scenes' goal and result banner is a scene object, not GUI.
+		GameObject banner = GameObject.Find("goal");
+		if (banner != null && banner.renderer.enabled) sb.Append("  banner " + (banner.renderer.material.mainTexture == null ? "goal" : banner.renderer.material.mainTexture.name) + "\n");
 		foreach (string url in Application.openedUrls.Skip(urlsShown)) sb.Append("opened " + url + "\n");
 		urlsShown = Application.openedUrls.Count;
 		if (Engine.quit) sb.Append("quit\n");

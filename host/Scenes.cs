@@ -92,7 +92,7 @@ public static class Scenes {
 		GameObject arrow = Add(Make("arrow", new Renderer()));
 		GameObject gk = Footballer("gk");
 		gk.GetComponent<personalizer>().teamTexture = 1;
-		gk.transform.position = new Vector3(0, 0, 680);
+		gk.transform.position = new Vector3(0, 0, 685);
 		gk.AddComponent(new GateKeeperAI { animation = gk.GetComponent<AnimationController>(), ball = ball, arrow = arrow });
 		Add(gk);
 		Add(Make("Control", new Control { goal = goal, you_win = Art("match/you_win"), you_lose = Art("match/you_lose") }));

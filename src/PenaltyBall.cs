@@ -8,11 +8,13 @@ using UnityEngine;
 /// </summary>
 public class PenaltyBall : MonoBehaviour {
 	public const float goalLine = 690f;
-	public const float postX = 36f;
-	public const float barY = 24f;
-	public const float reach = 25f;
+	public const float postX = 60f;
+	public const float barY = 40f;
+	// How far the keeper reaches sideways from his body, and how high.
+	public const float reach = 14f;
+	public const float reachY = 30f;
 	public const float gravity = 200f;
-	public Vector3 spot = new Vector3(0, 0, 580);
+	public Vector3 spot = new Vector3(0, 0, 510);
 	private Vector3 velocity;
 	private bool flying;
 	private float flightTime;
@@ -42,7 +44,7 @@ public class PenaltyBall : MonoBehaviour {
 		transform.position = to;
 		flightTime += Time.deltaTime;
 		float kz = keeper.position.z;
-		if (from.z < kz && to.z >= kz && Mathf.Abs(to.x - keeper.position.x) < reach && to.y < barY + 6) GlobalData.penaltyOut = true;
+		if (from.z < kz && to.z >= kz && Mathf.Abs(to.x - keeper.position.x) < reach && to.y < reachY) GlobalData.penaltyOut = true;
 		else if (to.z >= goalLine) {
 			if (Mathf.Abs(to.x) < postX && to.y < barY) GlobalData.penaltyGoal = true;
 			else GlobalData.penaltyOut = true;
