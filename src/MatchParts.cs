@@ -71,14 +71,15 @@ public class MyUnitySingleton : MonoBehaviour {
 }
 
 /// <summary>
-/// The touch joystick: a touch on the left half of the screen moves it from where the touch began,
-/// a full radius giving 1, bounded by Boundary; it goes back to zero when the touch ends.
+/// The touch joystick: a touch that begins on the left half of the screen moves it by where it is
+/// from the joystick's centre (165, 270 from the top left), a full radius giving 1, bounded by
+/// Boundary; it goes back to zero when the touch ends.
 /// </summary>
 public class Joystick : MonoBehaviour {
 	public Vector2 position = Vector2.zero;
-	public float radius = 60;
+	public Vector2 centre = new Vector2(165, 270);
+	public float radius = 75;
 	public Boundary boundary = new Boundary { min = new Vector2(-1, -1), max = new Vector2(1, 1) };
-	private Vector2 centre;
 	private bool touching;
 
 	void Update() {
@@ -88,12 +89,10 @@ public class Joystick : MonoBehaviour {
 			return;
 		}
 		Vector2 p = Input.GetTouch(0).position;
-		if (!touching) {
-			if (p.x >= Screen.width / 2) return;
-			touching = true;
-			centre = p;
-		}
+		if (Input.GetTouch(0).phase == TouchPhase.Began) touching = p.x < Screen.width / 2;
+		if (!touching) return;
+		// Touches count from the bottom left, so up on the screen is a positive y.
 		position.x = Mathf.Clamp((p.x - centre.x) / radius, boundary.min.x, boundary.max.x);
-		position.y = Mathf.Clamp((p.y - centre.y) / radius, boundary.min.y, boundary.max.y);
+		position.y = Mathf.Clamp((p.y - (Screen.height - centre.y)) / radius, boundary.min.y, boundary.max.y);
 	}
 }
