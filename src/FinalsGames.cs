@@ -13,12 +13,15 @@ public class FinalsGames : DefaultGUI {
 	public Team[] teams;
 	public Rect rtitle;
 	public Rect[] games;
+	// Kept for the whole screen: the cup is cleared while the screen fades out after the last match.
+	public Competicion cup;
 
 	string[] roundNames = {"Quarter-finals", "Semi-finals", "Final"};
 	int[] colspos2 = {90, 300, 410, 620};
 
 	public override void CustomStart() {
 		teams = XMLParser.loadTeams();
+		cup = GlobalData.currenteurocup;
 		bg = new GUIObject("newGUI/fondo_grupos", TextAnchor.MiddleCenter, 0, 0);
 		box = new GUIObject("newGUI/pastilla_partidos", TextAnchor.MiddleCenter, -20, 0);
 		rtitle = new Rect(box.rect.xMin + 20*xp, box.rect.yMin + 4*yp, 310*xp, 40*yp);
@@ -41,7 +44,6 @@ public class FinalsGames : DefaultGUI {
 	}
 
 	public override void CustomGUI() {
-		Competicion cup = GlobalData.currenteurocup;
 		bg.draw();
 		box.draw();
 		GUI.Label(rtitle, roundNames[cup.fase - 2], GUI.skin.GetStyle("leftlabelwhite"));

@@ -31,7 +31,7 @@ public static class Play {
 
 	public static string Run(params string[] lines) {
 		foreach (string line in lines) Host.Run(line);
-		Assert.Empty(Engine.errors);
+		Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
 		return Host.Screen();
 	}
 
