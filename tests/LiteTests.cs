@@ -10,12 +10,15 @@ using Xunit;
 public class LiteTests {
 	private const string Skip = "click 690 481", RemoveAds = "click 320 481";
 
-	private static bool Called(string method) { return AndroidJavaObject.calls.Any(c => c.Contains("." + method + "(")); }
+	// Bridge calls since the test's start.
+	private static bool Called(string method) { return AndroidJavaObject.calls.Skip(Play.callsBefore).Any(c => c.Contains("." + method + "(")); }
 
 	[Fact]
 	public void UnpaidGameStaysLiteThroughEveryPath() {
 		Play.Start();
 		Assert.True(GlobalData.isLite);
+		// The first start of the game sets up the ads of the lite version.
+		Assert.Contains(AndroidJavaObject.calls, c => c.Contains(".setupAds("));
 		Assert.Equal(string.Empty, mobileIntegration.id_banner);
 		Assert.True(Called("purchased"));
 		Assert.True(Called("trackPageView"));

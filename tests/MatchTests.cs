@@ -22,7 +22,13 @@ public class MatchTests {
 		AudioSource sounds = Play.Find<AudioController>().GetComponent<AudioSource>();
 		GameObject[] cams = Engine.objects.Where(o => o.camera != null).ToArray();
 
-		hud = Play.Run("tilt 0 0.5", Play.KickOffCurledShot);
+		// A long push shows the tilt pointer; the tilt bends the shot past the keeper.
+		Play.Run("tilt 0 0.5");
+		Input.Press(800, 270);
+		for (int i = 0; i < 45; i++) Engine.Frame();
+		Assert.Contains("image strikerGui/strikerHUD/pointer", string.Join("\n", GUI.drawn));
+		Input.Release(800, 270);
+		hud = Play.Run("wait 1.5");
 		Assert.Equal(1, GlobalData.goals_1);
 		Assert.Contains("label \"1\"", hud);
 		Assert.Equal(1, goal.animation.plays);

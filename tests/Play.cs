@@ -15,12 +15,13 @@ public static class Play {
 	public const string HarderDifficulty = "click 695 325", ShorterDuration = "click 505 395";
 	public const string KickOffCurledShot = "touch 800 270 1.5";
 	public static string prefs;
+	public static int callsBefore;
 
 	// A fresh start at the main menu: nothing saved unless keepPrefs, billing back to unpaid.
 	public static string Start(bool keepPrefs = false) {
 		if (!keepPrefs || prefs == null) prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
 		AndroidJavaObject.answers.Clear();
-		AndroidJavaObject.calls.Clear();
+		callsBefore = AndroidJavaObject.calls.Count;
 		GlobalData.isLite = true;
 		GlobalData.currenteurocup = null;
 		GlobalData.state = GameState.Main;
