@@ -145,7 +145,6 @@ public class Animation : Behaviour, IEnumerable {
 	public List<AnimationState> states = new List<AnimationState> { new AnimationState { name = "default" } };
 	public string playing;
 	public int plays;
-	public bool isPlaying { get { return playing != null; } }
 	public void Play() { Play("default"); }
 	public void Play(string clip) { playing = clip; plays++; }
 	public void Stop() { playing = null; }

@@ -61,10 +61,9 @@ public static class Engine {
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) {
 				if (!objects.Contains(go) || !mb.enabled) continue;
 				if (!mb.started) { mb.started = true; Invoke(mb, "Start", new object[0]); }
-				if (name != null) Invoke(mb, name, new object[0]);
+				Invoke(mb, name, new object[0]);
 			}
 	}
-	public static void Broadcast(string name) { CallAll(name); }
 
 	public static void LoadLevel(string name) { pendingLevel = name; }
 
@@ -96,7 +95,6 @@ public static class Engine {
 public struct Touch {
 	public Vector2 position;
 	public TouchPhase phase;
-	public int fingerId;
 }
 
 public static class Input {
@@ -205,10 +203,8 @@ public static class PlayerPrefs {
 	// Forgets what was read, so the next call reads the file again, as after a restart.
 	public static void Reload() { values = null; }
 	public static int GetInt(string key, int def) { string v; return Values.TryGetValue(key, out v) ? int.Parse(v) : def; }
-	public static int GetInt(string key) { return GetInt(key, 0); }
 	public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 	public static string GetString(string key, string def) { string v; return Values.TryGetValue(key, out v) ? v : def; }
-	public static string GetString(string key) { return GetString(key, string.Empty); }
 	public static void SetString(string key, string value) { Values[key] = value; }
 	public static bool HasKey(string key) { return Values.ContainsKey(key); }
 	public static void DeleteKey(string key) { Values.Remove(key); }
