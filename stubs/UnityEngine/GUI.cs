@@ -63,7 +63,7 @@ public static class GUI {
 		else Record("label \"" + text.Replace("\n", "\\n") + "\"", r);
 	}
 	public static bool Button(Rect r, string text, GUIStyle style) {
-		Record(string.IsNullOrEmpty(text) ? "button <" + (style.name != string.Empty ? style.name : Name(style.normal.background)) + ">" : "button \"" + text + "\"", r);
+		Record(string.IsNullOrEmpty(text) ? "button <" + (style.normal.background != null ? style.normal.background.name : style.name) + ">" : "button \"" + text + "\"", r);
 		Rect s = ToScreen(r);
 		if (Input.clickUsed || !Input.GetMouseButtonUp(0) || !s.Contains(Input.guiMouse) || !s.Contains(Input.guiMouseDown)) return false;
 		Input.clickUsed = true;
