@@ -68,6 +68,7 @@ public static class Scenes {
 		Child(ball, Make("ball"));
 		Add(ball);
 		for (int i = 0; i < 2; i++) Add(Make("arrow", new Renderer())).tag = "arrow";
+		Add(Make("crowd", new Animation(), new RandomPlay()));
 		Globals g = new Globals();
 		// Prefabs: copied by Globals, never in the scene themselves.
 		g.tallMidLittle = new[] { Footballer("player") };
