@@ -2,8 +2,9 @@
 // frame loop and reads typed input a line at a time from a file or standard input:
 //   click X Y | drag X1 Y1 X2 Y2 | touch X Y SECONDS | tilt X Y | key escape | wait SECONDS | quit
 // in GUI coordinates (origin top left) on a 960x540 screen. After each line it prints the loaded
-// scene and what the GUI drew in the last frame, and the match scenes' goal banner when shown.
+// scene and what the GUI drew in the last frame, and the match scenes' goal banners shown meanwhile.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -30,12 +31,24 @@ public static class Host {
 			Scenes.Register();
 		}
 		Application.LoadLevel("main_menu");
-		Engine.Frame();
+		Frame();
 		Wait(settle);
 	}
 
+	// The goal and result banners shown while a line ran, each once.
+	private static readonly List<string> banners = new List<string>();
+
+	private static void Frame() {
+		Engine.Frame();
+		// The match scenes' banner is a scene object, not GUI.
+		GameObject banner = GameObject.Find("goal");
+		if (banner == null || !banner.renderer.enabled) return;
+		string shown = banner.renderer.material.mainTexture == null ? "goal" : banner.renderer.material.mainTexture.name;
+		if (!banners.Contains(shown)) banners.Add(shown);
+	}
+
 	public static void Wait(float seconds) {
-		for (float t = 0; t < seconds && !Engine.quit; t += Engine.step) Engine.Frame();
+		for (float t = 0; t < seconds && !Engine.quit; t += Engine.step) Frame();
 	}
 
 	private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -47,39 +60,39 @@ public static class Host {
 		switch (w[0]) {
 			case "click":
 				Input.Press(F(w[1]), F(w[2]));
-				Engine.Frame();
+				Frame();
 				Input.Release(F(w[1]), F(w[2]));
-				Engine.Frame();
+				Frame();
 				Wait(settle);
 				break;
 			case "drag":
 				Input.Press(F(w[1]), F(w[2]));
-				Engine.Frame();
+				Frame();
 				for (int i = 1; i <= 10; i++) {
 					Input.Move(F(w[1]) + (F(w[3]) - F(w[1])) * i / 10, F(w[2]) + (F(w[4]) - F(w[2])) * i / 10);
-					Engine.Frame();
+					Frame();
 				}
 				Input.Release(F(w[3]), F(w[4]));
-				Engine.Frame();
+				Frame();
 				Wait(settle);
 				break;
 			case "touch":
 				Input.Press(F(w[1]), F(w[2]));
-				Engine.Frame();
+				Frame();
 				Wait(F(w[3]));
 				Input.Release(F(w[1]), F(w[2]));
-				Engine.Frame();
+				Frame();
 				Wait(settle);
 				break;
 			case "tilt":
 				Input.acceleration = new Vector3(F(w[1]), F(w[2]), -1);
-				Engine.Frame();
+				Frame();
 				break;
 			case "key":
 				Input.PressKey(KeyCode.Escape);
-				Engine.Frame();
+				Frame();
 				Input.ReleaseKey(KeyCode.Escape);
-				Engine.Frame();
+				Frame();
 				Wait(settle);
 				break;
 			case "wait":
@@ -98,9 +111,8 @@ public static class Host {
 	public static string Screen() {
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
 		foreach (string item in GUI.drawn) sb.Append("  " + item + "\n");
-		// The match scenes' goal and result banner is a scene object, not GUI.
-		GameObject banner = GameObject.Find("goal");
-		if (banner != null && banner.renderer.enabled) sb.Append("  banner " + (banner.renderer.material.mainTexture == null ? "goal" : banner.renderer.material.mainTexture.name) + "\n");
+		foreach (string shown in banners) sb.Append("  banner " + shown + "\n");
+		banners.Clear();
 		foreach (string url in Application.openedUrls.Skip(urlsShown)) sb.Append("opened " + url + "\n");
 		urlsShown = Application.openedUrls.Count;
 		if (Engine.quit) sb.Append("quit\n");
