@@ -33,7 +33,8 @@ public class GlobalData {
 	public static bool keeperCollisionTeam1;
 	public static bool keeperCollisionTeam2;
 
-	//penalties: 0 the player's side, 1 the computer's
+	//penalties: the kicks of each side, 0 the player's and 1 the computer's; penalty_winner is 0
+	//until the shoot-out is decided, then 1 when the player has won it and 2 when the computer has
 	public static int penalty_winner;
 	public static Vector3 penaltyForce = Vector3.zero;
 	public static bool penaltyShoot;
