@@ -76,7 +76,8 @@ public static class Engine {
 		build();
 	}
 
-	// One frame: start new scripts, Update, coroutines, OnGUI, then a scene change if one was asked.
+	// One frame: the scene asked for in the last frame loads, then new scripts start, Update,
+	// coroutines and OnGUI.
 	public static void Frame() {
 		Time.deltaTime = step;
 		Time.time += step;
