@@ -83,8 +83,9 @@ public class Competicion {
 
 	public bool roundPlayed() { return currentGames().All(p => p.jugado != 0); }
 
-	// The player is out once a knockout match is lost, and done once the final is played.
-	public bool finished() { return fase > 1 && roundPlayed() && (fase == 4 || playerGame().ganador != equipo); }
+	// The player is out once its team has no match in the knockout round (it went no further than
+	// the groups) or a knockout match is lost, and done once the final is played.
+	public bool finished() { return fase > 1 && (!currentGames().Any(p => p.equipo1 == equipo || p.equipo2 == equipo) || roundPlayed() && (fase == 4 || playerGame().ganador != equipo)); }
 
 	// The winners of this knockout round meet in pairs, in order.
 	public void nextPhase() {

@@ -55,13 +55,27 @@ public class CupTests {
 			furthest = System.Math.Max(furthest, Cup.fase);
 			if (Play.Scene == "group_games") Play.Run(Play.Next);
 			else if (Play.Scene == "group_board" && Cup.fase > 1) Play.Run(Play.Next);
-			else if (Play.Scene == "finals_games" && Cup.roundPlayed()) Play.Run(Play.Next);
+			else if (Play.Scene == "finals_games" && (Cup.roundPlayed() || Cup.finished())) Play.Run(Play.Next);
 			else PlayMatch();
 		}
 		Assert.Equal("main_menu", Play.Scene);
 		Assert.True(furthest >= 2);
 		Assert.Null(GlobalData.currenteurocup);
 		Assert.False(PlayerPrefs.HasKey(Competicion.PREFS_KEY));
+	}
+
+	[Fact]
+	public void ATeamOutAfterTheGroupsEndsTheCupOnTheFinalsScreen() {
+		Play.Start();
+		Competicion cup = new Competicion(16) { fase = 2 };
+		cup.fases[1] = Fase.knockout(new[] { 1, 5, 4, 2, 8, 13, 12, 9 });
+		cup.save();
+		Play.Start(keepPrefs: true);
+		Play.Run(Play.Cup, "click 480 320");
+		Assert.Equal("finals_games", Play.Scene);
+		Play.Run(Play.Next);
+		Assert.Equal("main_menu", Play.Scene);
+		Assert.DoesNotContain("CONTINUE", Play.Run(Play.Cup));
 	}
 
 	[Fact]
