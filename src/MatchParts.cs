@@ -72,15 +72,22 @@ public class MyUnitySingleton : MonoBehaviour {
 
 /// <summary>
 /// The touch joystick: a touch that begins on the left half of the screen moves it by where it is
-/// from the joystick's centre (165, 270 from the top left), a full radius giving 1, bounded by
-/// Boundary; it goes back to zero when the touch ends.
+/// from the joystick's centre, a full radius giving 1, bounded by Boundary; it goes back to zero
+/// when the touch ends. Centre and radius are those of the ring that Globals draws, one XDPI wide.
 /// </summary>
 public class Joystick : MonoBehaviour {
 	public Vector2 position = Vector2.zero;
-	public Vector2 centre = new Vector2(165, 270);
-	public float radius = 75;
+	// From the top left, as the GUI draws the ring.
+	public Vector2 centre;
+	public float radius;
 	public Boundary boundary = new Boundary { min = new Vector2(-1, -1), max = new Vector2(1, 1) };
 	private bool touching;
+
+	void Start() {
+		float scale = mobileIntegration.XDPI;
+		centre = new Vector2(scale * 0.75f, Screen.height - scale * 0.75f);
+		radius = scale / 2;
+	}
 
 	void Update() {
 		if (Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended) {

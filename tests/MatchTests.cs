@@ -17,6 +17,7 @@ public class MatchTests {
 		Assert.True(Play.InStadium);
 		Assert.Contains("label \"Bra\"", hud);
 		Assert.Contains("label \"Fra\"", hud);
+		Assert.Contains("image newGUI/joystick_aureola [60,240 240x240]", hud);
 		Assert.False(Music.isPlaying);
 		GameObject goal = GameObject.Find("goal");
 		AudioSource sounds = Play.Find<AudioController>().GetComponent<AudioSource>();
@@ -61,11 +62,15 @@ public class MatchTests {
 		Play.Run("touch 800 270 0.1");
 		GameObject arrow = GameObject.FindGameObjectsWithTag("arrow")[0];
 		float z = arrow.transform.position.z;
-		Input.Press(165, 150);
+		// The ring's centre (180, 360) is the joystick's zero; its radius (120) up gives 1.
+		Input.Press(180, 360);
+		Engine.Frame();
+		Assert.Equal(Vector2.zero, Play.Find<Joystick>().position);
+		Input.Move(180, 200);
 		for (int i = 0; i < 10; i++) Engine.Frame();
 		Assert.Equal(1f, Play.Find<Joystick>().position.y);
 		Assert.True(arrow.transform.position.z > z + 20);
-		Input.Release(165, 150);
+		Input.Release(180, 200);
 		Engine.Frame();
 		Engine.Frame();
 		Assert.Equal(0f, Play.Find<Joystick>().position.y);
