@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Text;
 using UnityEngine;
@@ -29,6 +31,9 @@ public static class Host {
 			NativeLibrary.SetDllImportResolver(typeof(Globals).Assembly, (name, assembly, path) =>
 				NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, "libmatch.so")));
 			Scenes.Register();
+			// The game's HTTP goes through the banner server's stand-in, as through a proxy; nothing
+			// leaves the machine, and addresses on it are reached directly.
+			HttpClient.DefaultProxy = new WebProxy(BannerServer.Start(), true);
 		}
 		Application.LoadLevel("main_menu");
 		Frame();

@@ -19,7 +19,6 @@ public class LiteTests {
 		Assert.True(GlobalData.isLite);
 		// The first start of the game sets up the ads of the lite version.
 		Assert.Contains(AndroidJavaObject.calls, c => c.Contains(".setupAds("));
-		Assert.Equal(string.Empty, mobileIntegration.id_banner);
 		Assert.True(Called("purchased"));
 		Assert.True(Called("trackPageView"));
 		Assert.True(Called("hideAd"));
@@ -64,6 +63,8 @@ public class LiteTests {
 
 	[Fact]
 	public void HttpGetAnswersTheBodyAndFailsOnAnError() {
+		// Past the host's proxy setting, which lets addresses on this machine through.
+		Play.Start();
 		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
 		int port = ((IPEndPoint)server.LocalEndpoint).Port;

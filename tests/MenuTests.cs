@@ -29,6 +29,16 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void CrossPromotionBannerIsShownOnceAndOkOpensIt() {
+		string menu = Play.Start(firstStart: true);
+		Assert.Contains("label \"Table Tennis Tour\\n\\nOur table tennis game: play the world tour for free.\"", menu);
+		Assert.Contains("texture banner3.png", menu);
+		Assert.Contains("opened http://www.gamestudio.example/banner_server.php?id_producto=21&accion=click&id_banner=3", Play.Run("click 790 360"));
+		Assert.DoesNotContain("Table Tennis Tour", Play.Run());
+		Assert.DoesNotContain("Table Tennis Tour", Play.Start(keepPrefs: true, firstStart: true));
+	}
+
+	[Fact]
 	public void SoundChoiceIsKeptAndReadAtTheNextStart() {
 		Play.Start();
 		Play.Run(Play.Sound);

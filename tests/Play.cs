@@ -17,9 +17,11 @@ public static class Play {
 	public static string prefs;
 	public static int callsBefore;
 
-	// A fresh start at the main menu: nothing saved unless keepPrefs, billing back to unpaid.
-	public static string Start(bool keepPrefs = false) {
+	// A fresh start at the main menu: nothing saved unless keepPrefs, billing back to unpaid; the
+	// cross-promotion banner is asked for only on the game's firstStart.
+	public static string Start(bool keepPrefs = false, bool firstStart = false) {
 		if (!keepPrefs || prefs == null) prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
+		MainMenu.fistTime = firstStart;
 		AndroidJavaObject.answers.Clear();
 		callsBefore = AndroidJavaObject.calls.Count;
 		GlobalData.isLite = true;

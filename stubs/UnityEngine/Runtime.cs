@@ -221,6 +221,8 @@ public class WWW {
 		try {
 			using (var client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) })
 				texture = Resources.Texture2DFromPng(client.GetByteArrayAsync(url).Result);
+			// Named by its file, so that what the GUI draws can be told apart.
+			if (texture != null) texture.name = Path.GetFileName(new Uri(url).AbsolutePath);
 		} catch (Exception e) { error = e.Message; }
 	}
 }
