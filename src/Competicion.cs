@@ -46,7 +46,8 @@ public class Competicion {
 		return fases[fase - 1].grupos[0].jornadas[0].partidos;
 	}
 
-	public Partido playerGame() { return currentGames().First(p => p.equipo1 == equipo || p.equipo2 == equipo); }
+	// The player's match in the current round; none once its team is out.
+	public Partido playerGame() { return currentGames().FirstOrDefault(p => p.equipo1 == equipo || p.equipo2 == equipo); }
 
 	/// <summary>
 	/// Takes the player's result (the player is team1 in the match) and plays out the round's other
@@ -85,7 +86,7 @@ public class Competicion {
 
 	// The player is out once its team has no match in the knockout round (it went no further than
 	// the groups) or a knockout match is lost, and done once the final is played.
-	public bool finished() { return fase > 1 && (!currentGames().Any(p => p.equipo1 == equipo || p.equipo2 == equipo) || roundPlayed() && (fase == 4 || playerGame().ganador != equipo)); }
+	public bool finished() { return fase > 1 && (playerGame() == null || roundPlayed() && (fase == 4 || playerGame().ganador != equipo)); }
 
 	// The winners of this knockout round meet in pairs, in order.
 	public void nextPhase() {
