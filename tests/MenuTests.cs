@@ -33,6 +33,8 @@ public class MenuTests {
 		string menu = Play.Start(firstStart: true);
 		Assert.Contains("label \"Table Tennis Tour\\n\\nOur table tennis game: play the world tour for free.\"", menu);
 		Assert.Contains("texture banner3.png", menu);
+		// Not yet answered, it is there again when the menu is back.
+		Assert.Contains("texture banner3.png", Play.Run(Play.Options, Play.Prev));
 		Assert.Contains("opened http://www.gamestudio.example/banner_server.php?id_producto=21&accion=click&id_banner=3", Play.Run("click 790 360"));
 		Assert.DoesNotContain("Table Tennis Tour", Play.Run());
 		Assert.DoesNotContain("Table Tennis Tour", Play.Start(keepPrefs: true, firstStart: true));

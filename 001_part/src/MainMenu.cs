@@ -182,15 +182,16 @@ public class MainMenu : DefaultGUI
 			PlayerPrefs.SetInt("NumExecutions", value);
 			PlayerPrefs.Save();
 			mobileIntegration.GetCrossPromotion();
-			if (mobileIntegration.id_banner != string.Empty)
-			{
-				base.StartCoroutine(this.downloadTexture());
-			}
-			this.bot_banner_ok = new DefaultGUI.GUIObject("newGUI/boton_cargar", TextAnchor.MiddleRight, 120f, 90f, null);
-			this.bot_banner_cancel = new DefaultGUI.GUIObject("newGUI/boton_borrar", TextAnchor.MiddleRight, 220f, 90f, null);
-			this.rectTextBanner = new Rect((float)(Screen.width / 2), this.banda.rect.yMin + 20f * DefaultGUI.yp, (float)Screen.width * 0.45f, 60f * DefaultGUI.yp);
 			MainMenu.fistTime = false;
 		}
+		// A banner not yet answered is shown again whenever the menu is back.
+		if (mobileIntegration.id_banner != string.Empty)
+		{
+			base.StartCoroutine(this.downloadTexture());
+		}
+		this.bot_banner_ok = new DefaultGUI.GUIObject("newGUI/boton_cargar", TextAnchor.MiddleRight, 120f, 90f, null);
+		this.bot_banner_cancel = new DefaultGUI.GUIObject("newGUI/boton_borrar", TextAnchor.MiddleRight, 220f, 90f, null);
+		this.rectTextBanner = new Rect((float)(Screen.width / 2), this.banda.rect.yMin + 20f * DefaultGUI.yp, (float)Screen.width * 0.45f, 60f * DefaultGUI.yp);
 	}
 
 	public override IEnumerator downloadTexture()
