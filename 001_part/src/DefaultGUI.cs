@@ -549,8 +549,8 @@ public class GUIObject {
 	public virtual Boolean buttonShrink(float marg){
 		rect_shrink.width = rect.width - 2 * marg * DefaultGUI.xp;
 		rect_shrink.height = rect.height - 2 * marg * DefaultGUI.xp;
-		rect_shrink.xMin = rect.xMin + marg * DefaultGUI.xp;
-		rect_shrink.yMin = rect.yMin + marg * DefaultGUI.xp;
+		rect_shrink.x = rect.xMin + marg * DefaultGUI.xp;
+		rect_shrink.y = rect.yMin + marg * DefaultGUI.xp;
 
 		float origa = GUI.color.a;
 		Color savedColor;

@@ -105,8 +105,9 @@ has_scrolling = true;
 
 
 		// Re-placed every animation tick because map slides in, so the pin follows its moving
-		// position.
-		chincheta.moveTo(map.rect.xMin + teams[0].x*xp, map.rect.yMin+teams[0].y*yp);
+		// position, on the first team until the scroll loop has picked one.
+		int pinned = lastSelection < 0 ? 0 : lastSelection;
+		chincheta.moveTo(map.rect.xMin + teams[pinned].x*xp, map.rect.yMin+teams[pinned].y*yp);
 	}
 
 	public override  void CustomUpdate () {
